@@ -140,6 +140,8 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
                 // Now dive deeper
                 foreach (Category cat in this.List)
                 {
+                    if (cat.SubCategories == null)
+                        continue;
                     match = cat.SubCategories.FindByServerInternalName(serverInternalName);
                     if (match != null)
                         break;
@@ -172,6 +174,8 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
             // Search one level first
             foreach (Category cat in this.List)
             {
+                if (cat.Parameters == null)
+                    continue;
                 match = cat.Parameters.FindByInternalName(internalName, bDeep);
                 if (match != null)
                     break;
@@ -182,6 +186,8 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
                 // Now dive deeper
                 foreach (Category cat in this.List)
                 {
+                    if (cat.SubCategories == null)
+                        continue;
                     match = cat.SubCategories.FindParameterByInternalName(internalName, true);
                     if (match != null)
                         break;

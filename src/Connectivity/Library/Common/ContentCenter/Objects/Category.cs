@@ -250,6 +250,9 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
             if (subcat == null)
                 return;
 
+            if (m_subcategories == null)
+                m_subcategories = new Categories(this);
+
             SubCategories.Add(subcat);
             subcat.Parent = this;
         }
