@@ -10,11 +10,11 @@ namespace ContentCenterObjects.Tests
     {
         private class DirectoryResolver : IPathResolver
         {
-            public string Directory;
+            public string Folder;
 
             public string ResolvePath(string filename)
             {
-                return Path.Combine(Directory, filename);
+                return Path.Combine(Folder, filename);
             }
         }
 
@@ -73,8 +73,8 @@ namespace ContentCenterObjects.Tests
         public void IconNamedByTheDocumentIsLoadedAndConverts()
         {
             DirectoryResolver resolver = new DirectoryResolver();
-            resolver.Directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            System.IO.Directory.CreateDirectory(resolver.Directory);
+            resolver.Folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(resolver.Folder);
             using (FileStream file = File.Create(resolver.ResolvePath("bolts.ico")))
                 SystemIcons.Application.Save(file);
 
