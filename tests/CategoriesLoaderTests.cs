@@ -61,12 +61,18 @@ namespace ContentCenterObjects.Tests
         }
 
         [Fact]
-        public void LoadReturnsNullOnMalformedXmlOrInternalName()
+        public void LoadReturnsNullOnMalformedXmlInternalNameOrInvalidDocument()
         {
             string domainName;
             bool isHidden;
             Assert.Null(new CategoriesLoader(new StringReader("<Categories><Category>"), false).Load(out domainName, out isHidden));
             Assert.Null(new CategoriesLoader(new StringReader("<Categories><Category InternalName='bolts'/></Categories>"), false).Load(out domainName, out isHidden));
+
+            string invalid = Fasteners.Xml.Replace("<Categories ", "<Categories xmlns:xsi='http://www.w3.org/2001/XMLSchema-instance' xmlns:xsd='http://www.w3.org/2001/XMLSchema' ")
+                                          .Replace("</Categories>", "<Revision xsi:type='xsd:int'/></Categories>");
+            Assert.NotNull(new CategoriesLoader(new StringReader(Fasteners.Xml), true).Load(out domainName, out isHidden));
+            Assert.NotNull(new CategoriesLoader(new StringReader(invalid), false).Load(out domainName, out isHidden));
+            Assert.Null(new CategoriesLoader(new StringReader(invalid), true).Load(out domainName, out isHidden));
         }
 
         [Fact]

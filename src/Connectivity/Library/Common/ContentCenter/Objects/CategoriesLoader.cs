@@ -63,6 +63,9 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
                     xmlReader.Close();
             }
 
+            if (m_validationFailed)
+                return null;
+
             domainName = schemaCats.DomainName;
             isHidden   = schemaCats.IsHidden;
 
