@@ -95,31 +95,31 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
 
         protected override void OnInsert(object key, object value)
         {
-            if (key.GetType() != System.Type.GetType("System.String"))
+            if (key.GetType() != typeof(string))
                 throw new ArgumentException("key must be of type String.", "key");
-            if (value.GetType() != System.Type.GetType("System.String"))
+            if (value.GetType() != typeof(string))
                 throw new ArgumentException("value must be of type String.", "value");
         }
 
         protected override void OnRemove(object key, object value)
         {
-            if (key.GetType() != System.Type.GetType("System.String"))
+            if (key.GetType() != typeof(string))
                 throw new ArgumentException("key must be of type String.", "key");
         }
 
         protected override void OnSet(object key, object oldValue, object newValue)
         {
-            if (key.GetType() != System.Type.GetType("System.String"))
+            if (key.GetType() != typeof(string))
                 throw new ArgumentException("key must be of type String.", "key");
-            if (newValue.GetType() != System.Type.GetType("System.String"))
+            if (newValue.GetType() != typeof(string))
                 throw new ArgumentException("newValue must be of type String.", "newValue");
         }
 
         protected override void OnValidate(object key, object value)
         {
-            if (key.GetType() != System.Type.GetType("System.String"))
+            if (key.GetType() != typeof(string))
                 throw new ArgumentException("key must be of type String.", "key");
-            if (value.GetType() != System.Type.GetType("System.String"))
+            if (value.GetType() != typeof(string))
                 throw new ArgumentException("value must be of type String.", "value");
         }
     }
