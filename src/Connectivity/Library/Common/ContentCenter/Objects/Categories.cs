@@ -73,7 +73,7 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
 
         public int Add(Category value)
         {
-            return this.List.Add((Object)value);
+            return this.List.Add(value);
         }
 
         public void Add(Category[] values)
@@ -90,12 +90,12 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
 
         public bool Contains(Category value)
         {
-            return this.List.Contains((Object)value);
+            return this.List.Contains(value);
         }
 
         public void Remove(Category value)
         {
-            this.List.Remove((Object)value);
+            this.List.Remove(value);
         }
 
         protected override void OnInsert(int index, Object value)

@@ -36,9 +36,7 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
 
             try 
             {
-                System.Type schemaType = typeof(Connectivity.Content.SchemaObjects.Categories.Categories);
-
-                XmlSerializer schemaSerializer = new XmlSerializer( schemaType );
+                XmlSerializer schemaSerializer = new XmlSerializer( typeof(C.Categories) );
                 XmlReaderSettings readerSettings = null;
 
                 if (m_validateInput)

@@ -64,7 +64,7 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
 
         public int Add(CategoryParameter value)
         {
-            return this.List.Add((Object)value);
+            return this.List.Add(value);
         }
 
         public void Add(CategoryParameter[] values)
@@ -78,7 +78,7 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
 
         public bool Contains(CategoryParameter value)
         {
-            return this.List.Contains((Object)value);
+            return this.List.Contains(value);
         }
 
         public CategoryParameter FindByInternalName(Guid internalName)
