@@ -215,10 +215,10 @@ namespace Connectivity.Library.Common.ContentCenter.Objects
                 Stack path = new Stack();
                 AddToPath(path);
 
-                Category[] path2 = new Category[path.Count];
-                path.CopyTo(path2, 0);
+                Category[] catPath = new Category[path.Count];
+                path.CopyTo(catPath, 0);
 
-                return path2;
+                return catPath;
             }
         }
 
