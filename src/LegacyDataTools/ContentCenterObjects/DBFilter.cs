@@ -15,7 +15,7 @@ namespace LegacyDataTools.ContentCenterObjects
             get { return m_filterManufacturers; }
             set { m_filterManufacturers = value; }
         }
-        public string[] FilterStandsrds
+        public string[] FilterStandards
         {
             get { return m_filterStandards; }
             set { m_filterStandards = value; }
